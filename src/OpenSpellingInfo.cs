@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class OpenSpellingInfo : MonoBehaviour, IPointerClickHandler
+{
+    public GameObject info;
+    public GameObject infoSpelling;
+
+    public InfoButtonSpelling infoButtonSpelling;
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        // Does nothing while the lesson has no spelling traps.
+        if (AddWords.AddWordsVars.SpellingTraps.Count != 0)
+        {
+            info.SetActive(false);
+            infoSpelling.SetActive(true);
+            infoSpelling.transform.GetChild(0).gameObject.SetActive(false);
+
+            infoButtonSpelling.openInfo();
+        }
+    }
+}

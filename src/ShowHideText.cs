@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ShowHideText : MonoBehaviour
+{
+    public Text TextToShowHide;
+    
+    void Start()
+    {
+        gameObject.GetComponent<Button>().onClick.AddListener(EnglishFlagClick);
+    }
+
+    /// <summary>
+    /// Toggles only this one text; an alpha of exactly 0 counts as hidden, anything else as shown.
+    /// </summary>
+    private void EnglishFlagClick()
+    {
+        Color color = TextToShowHide.GetComponent<Text>().color;
+        color.a = color.a == 0 ? 255 : 0;
+        TextToShowHide.GetComponent<Text>().color = color;
+    }
+}
