@@ -597,9 +597,8 @@ public class AddWords : MonoBehaviour
             }
         }
 
-        // For lesson IDs starting with "L", index 1 already counts as the first item, so
-        // "previous" is disabled there.
-        if ((currentShowingExampleIndex == 1 && LessonNumber.Substring(0, 1) == "L") || (currentShowingExampleIndex == 0 && LessonNumber.Substring(0, 1) != "L"))
+        // "Previous" is disabled on the first item.
+        if (currentShowingExampleIndex == 0)
         {
             examplePopUp.GetComponentInChildren<examplePopup>().previousWord.interactable = false;
         }
