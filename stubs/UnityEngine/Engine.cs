@@ -76,17 +76,16 @@ namespace UnityEngine
             foreach (MonoBehaviour b in created) Wake(b);
         }
 
+        /// <summary>Also starts what the Start calls create, before any Update.</summary>
         static void RunStarts()
         {
-            foreach (MonoBehaviour b in toStart.ToList())
+            toStart.RemoveAll(b => b.destroyed);
+            MonoBehaviour next;
+            while ((next = toStart.Find(b => b.isActiveAndEnabled)) != null)
             {
-                if (b.destroyed) toStart.Remove(b);
-                else if (b.isActiveAndEnabled)
-                {
-                    toStart.Remove(b);
-                    b.started = true;
-                    Call(b, "Start");
-                }
+                toStart.Remove(next);
+                next.started = true;
+                Call(next, "Start");
             }
         }
 

@@ -50,10 +50,10 @@ namespace UnityEngine.EventSystems
         /// <summary>The selected object.</summary>
         public static GameObject selected;
 
-        /// <summary>The raycast: a pointer never reaches an inactive object, nor one under a
-        /// CanvasGroup that doesn't block raycasts.</summary>
+        /// <summary>The raycast: a pointer never reaches an inactive object, a disabled graphic,
+        /// nor one under a CanvasGroup that doesn't block raycasts.</summary>
         public static bool IsPointerTarget(GameObject go) =>
-            go && go.activeInHierarchy && Engine.Ancestors(go).All(g => g.GetComponent<CanvasGroup>() is not CanvasGroup c || c.blocksRaycasts);
+            go && go.activeInHierarchy && (go.GetComponent<UI.Graphic>() is not UI.Graphic graphic || graphic.enabled) && Engine.Ancestors(go).All(g => g.GetComponent<CanvasGroup>() is not CanvasGroup c || c.blocksRaycasts);
     }
 
     public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
