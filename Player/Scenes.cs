@@ -40,6 +40,15 @@ namespace Player
 
         static GameObject Prefab(string name) => Go(name, Go("Prefabs", null, false).transform);
 
+        static GameObject PrefabButton(string name)
+        {
+            GameObject button = Prefab(name);
+            button.AddComponent<Image>();
+            button.AddComponent<Button>();
+            Label("Text", button.transform);
+            return button;
+        }
+
         static Text Label(string name, Transform parent, string text = "")
         {
             Text label = Go(name, parent).AddComponent<Text>();
@@ -161,7 +170,7 @@ namespace Player
             addWords.StopAllBtn.onClick.AddListener(pauseAll.PauseAllPlayingSounds);
             Btn("ShowHideEnglishBtn", right, "English").gameObject.AddComponent<ShowHideAllEnglish>().WordsContainer = addWords.gameObject;
             Btn("ShowHideGreekBtn", right, "Greek").gameObject.AddComponent<ShowHideAllGreek>();
-            Loader<Image>(Btn("FavouritesBtn", right, "Favourites", addWords.ChangeIsFavouriteOn), "WordList");
+            Btn("FavouritesBtn", right, "Favourites", addWords.ChangeIsFavouriteOn).gameObject.AddComponent<SceneLoader>().sceneName = "WordList";
             addWords.spellingTrapsBtn = Btn("SpellingTrapsBtn", right, "Spelling traps");
 
             // The example pop-up.
@@ -277,20 +286,14 @@ namespace Player
 
             GameObject lessonPanel = Go("LessonPanel", canvas, false);
             Btn("LessonsBtn", canvas, "Lessons", () => lessonPanel.SetActive(true));
-            GameObject lessonButton = Prefab("LessonButton");
-            lessonButton.AddComponent<Image>();
-            lessonButton.AddComponent<Button>();
+            GameObject lessonButton = PrefabButton("LessonButton");
             lessonButton.AddComponent<ChooseLesson>();
-            Label("Text", lessonButton.transform);
             lessonPanel.AddComponent<ChooseLessonPanel>().ChooseLessonButton = lessonButton;
 
             GameObject letterPanel = Go("LetterPanel", canvas, false);
             Btn("LettersBtn", canvas, "A-Z", () => letterPanel.SetActive(true));
-            GameObject letterButton = Prefab("LetterButton");
-            letterButton.AddComponent<Image>();
-            letterButton.AddComponent<Button>();
+            GameObject letterButton = PrefabButton("LetterButton");
             letterButton.AddComponent<ChooseLetterButton>();
-            Label("Text", letterButton.transform);
             letterPanel.AddComponent<ChooseLetterPanel>().ChooseLetterButton = letterButton;
 
             Btn("BackBtn", canvas, "Back").gameObject.AddComponent<ToBack>();
@@ -351,11 +354,7 @@ namespace Player
             Set(manager, "Answers", answers);
             manager.scoreText = Label("Score", canvas);
             manager.navigationPanel = Go("NavigationPanel", canvas);
-            GameObject navigationButton = Prefab("NavigationBtn");
-            navigationButton.AddComponent<Image>();
-            navigationButton.AddComponent<Button>();
-            Label("Text", navigationButton.transform);
-            manager.navigationButtonPrefab = navigationButton;
+            manager.navigationButtonPrefab = PrefabButton("NavigationBtn");
             (manager.checkAllBtn, manager.restartBtn) = (check, restart);
             (manager.normalSprite, manager.selectedSprite, manager.correctSprite, manager.wrongSprite) = (new Sprite("Normal"), new Sprite("Selected"), new Sprite("Correct"), new Sprite("Wrong"));
             (manager.normalNavigationImage, manager.correctNavigationImage, manager.wrongNavigationImage) = (new Sprite("Normal"), new Sprite("Correct"), new Sprite("Wrong"));
