@@ -81,11 +81,9 @@ namespace Player
             return button.gameObject.AddComponent<T>();
         }
 
-        static SceneData Data(bool isActivity)
+        static void Data(bool isActivity)
         {
-            SceneData sceneData = Go("SceneData").AddComponent<SceneData>();
-            sceneData.activityData.isActivity = isActivity;
-            return sceneData;
+            Go("SceneData").AddComponent<SceneData>().activityData.isActivity = isActivity;
         }
 
         /// <summary>An IrregularButton ahead of its Button, with a SceneLoader to IrregularVerbs.</summary>

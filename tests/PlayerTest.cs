@@ -21,7 +21,11 @@ public abstract class PlayerTest : IDisposable
         MainSettings.Instance.favouriteIsOn = false;
     }
 
-    public void Dispose() => Host.Quit();
+    public void Dispose()
+    {
+        Host.Quit();
+        if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
+    }
 
     /// <summary>Starts the Player anew, as after quitting it.</summary>
     protected static void Start(string scene, string lessonID = "L1", string bundlePath = "Lesson1/lesson1")

@@ -15,8 +15,8 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 
         public const float deltaTime = 0.1f;
-        public static float time { get; private set; }
-        public static int frameCount { get; private set; }
+        internal static float time { get; private set; }
+        static int frameCount;
         public static string activeScene { get; private set; } = "";
 
         internal static readonly List<GameObject> roots = new List<GameObject>();

@@ -36,7 +36,7 @@ namespace UnityEngine.UI
     [Serializable]
     public struct SpriteState
     {
-        public Sprite highlightedSprite, pressedSprite, disabledSprite;
+        public Sprite highlightedSprite, disabledSprite;
     }
 
     public class Selectable : MonoBehaviour
@@ -103,7 +103,7 @@ namespace UnityEngine.UI
     [Serializable]
     public class RectOffset
     {
-        public int left, right, top, bottom;
+        public int left;
     }
 
     public class HorizontalLayoutGroup : MonoBehaviour
