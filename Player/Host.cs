@@ -53,7 +53,7 @@ namespace Player
         public static GameObject Find(string path)
         {
             string[] parts = path.Split('/');
-            IEnumerable<GameObject> found = Engine.Roots.SelectMany(All).OrderBy(g => !g.activeInHierarchy);
+            IEnumerable<GameObject> found = Engine.Roots.SelectMany(Engine.Tree).OrderBy(g => !g.activeInHierarchy);
             for (int i = 0; i < parts.Length; i++)
             {
                 int open = parts[i].EndsWith("]") ? parts[i].LastIndexOf('[') : -1;
@@ -65,8 +65,6 @@ namespace Player
             }
             return null;
         }
-
-        static IEnumerable<GameObject> All(GameObject go) => new[] { go }.Concat(go.transform.Cast<Transform>().SelectMany(t => All(t.gameObject)));
 
         static string Refusal(string path, GameObject go) =>
             go == null ? "no active object " + path : !go.activeInHierarchy ? path + " is inactive" : !EventSystem.IsPointerTarget(go) ? path + " is blocked" : null;

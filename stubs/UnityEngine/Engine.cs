@@ -89,11 +89,14 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours() => roots.ToList().SelectMany(r => Tree(r)).SelectMany(g => g.components.OfType<MonoBehaviour>());
+        static IEnumerable<MonoBehaviour> Behaviours() => Scripts(roots.ToList().SelectMany(Tree));
+
+        static List<MonoBehaviour> Scripts(IEnumerable<GameObject> objects) => objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
         internal static IEnumerable<GameObject> Ancestors(GameObject go) => go.transform.parent == null ? new[] { go } : new[] { go }.Concat(Ancestors(go.transform.parent.gameObject));
 
-        internal static IEnumerable<GameObject> Tree(GameObject go) => new[] { go }.Concat(go.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
+        /// <summary>The object and all below it, depth first.</summary>
+        public static IEnumerable<GameObject> Tree(GameObject go) => new[] { go }.Concat(go.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -154,7 +157,7 @@ namespace UnityEngine
         {
             bool now = go.activeInHierarchy;
             if (building || now == wasActive) return;
-            foreach (MonoBehaviour b in Tree(go).Where(g => g.activeInHierarchy == now).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour b in Scripts(Tree(go).Where(g => g.activeInHierarchy == now)))
                 if (now) Wake(b); else Disable(b);
         }
 
@@ -168,7 +171,7 @@ namespace UnityEngine
         }
 
         internal static Object FindObjectOfType(Type type) =>
-            roots.ToList().SelectMany(r => Tree(r)).Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+            roots.ToList().SelectMany(Tree).Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 
         internal static void Destroy(Object obj)
         {
@@ -191,8 +194,9 @@ namespace UnityEngine
             }
             GameObject go = (GameObject)obj;
             List<GameObject> tree = Tree(go).ToList();
-            foreach (MonoBehaviour b in tree.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList()) Disable(b);
-            foreach (MonoBehaviour b in tree.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.awoken).ToList()) Call(b, "OnDestroy");
+            List<MonoBehaviour> scripts = Scripts(tree);
+            scripts.ForEach(Disable);
+            foreach (MonoBehaviour b in scripts.Where(b => b.awoken)) Call(b, "OnDestroy");
             go.transform.parentTransform?.children.Remove(go.transform);
             roots.Remove(go);
             foreach (GameObject g in tree)
@@ -280,7 +284,7 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component).ToList())
                 CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
             Attach(clone, parent);
-            foreach (MonoBehaviour b in Tree(clone).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour b in Scripts(Tree(clone)))
             {
                 if (building) toWake.Add(b); else Wake(b);
             }
