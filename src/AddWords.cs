@@ -225,6 +225,7 @@ public class AddWords : MonoBehaviour
             WordContainer derivativeContainer = derivativeContainerGO.GetComponent<WordContainer>();
 
             derivativeContainer.wordEnglish.text = CurrentLesson.SelectNodes("derivative")[i].SelectSingleNode("English").InnerText.Replace("\\n", "\n");
+            derivativeContainer.exampleText = CurrentLesson.SelectNodes("derivative")[i].SelectSingleNode("Example").InnerText.Replace("\\n", "\n");
 
             if (CurrentLesson.SelectNodes("derivative")[i].SelectSingleNode("Greek").InnerText != "")
             {

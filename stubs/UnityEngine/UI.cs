@@ -21,14 +21,17 @@ namespace UnityEngine.UI
     /// size wide, the lines times the font size high.</summary>
     public class Text : Graphic
     {
-        public string text = "";
+        string value = "";
         public int fontSize = 14;
         public TextAnchor alignment;
         public HorizontalWrapMode horizontalOverflow;
         public VerticalWrapMode verticalOverflow;
 
+        /// <summary>As in the engine, a Text given null holds "".</summary>
+        public string text { get => value; set => this.value = value ?? ""; }
+
         public float preferredWidth => new TextGenerator().GetPreferredWidth(text, GetGenerationSettings(default));
-        public float preferredHeight => (text ?? "").Split('\n').Length * fontSize;
+        public float preferredHeight => text.Split('\n').Length * fontSize;
 
         public TextGenerationSettings GetGenerationSettings(Vector2 extents) => new TextGenerationSettings { fontSize = fontSize };
     }
