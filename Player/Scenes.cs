@@ -157,7 +157,7 @@ namespace Player
             Transform right = Go("RightButtons", canvas).transform;
             addWords.rightButtonsPanel = right.gameObject;
             addWords.PlayAllBtn = Btn("PlayAllBtn", right, "Play all");
-            addWords.PauseAllBtn = Btn("PauseAllBtn", right, "Pause", null, false);
+            addWords.PauseAllBtn = Btn("PauseAllBtn", right, "Pause", addWords.TurnOffPlayAll, false);
             addWords.StopAllBtn = Btn("StopAllBtn", right, "Stop", addWords.TurnOffPlayAll);
             addWords.StopAllBtn.interactable = false;
             addWords.StopAllBtn.onClick.AddListener(addWords.EmptyPlayAllList);
@@ -241,9 +241,12 @@ namespace Player
             field.AddComponent<OnValueChange>();
             traps.answerFieldPrefab = field;
 
+            // Each info panel's first child is its collapsible part, which the info scripts hide.
             GameObject info = Go("Info", canvas);
+            Go("Details", info.transform);
             Label("InfoText", info.transform, "Tap a word to hear it.");
             GameObject spellingInfo = Go("SpellingInfo", canvas, false);
+            Go("Details", spellingInfo.transform);
             Label("SpellingInfoText", spellingInfo.transform, "Spelling traps are letters that are easy to get wrong.");
             GameObject bubbleButton = Picture("SpellingBubbleBtn", canvas, "Info").gameObject;
             InfoButtonSpelling infoButton = bubbleButton.AddComponent<InfoButtonSpelling>();

@@ -61,6 +61,7 @@ public class SpellingTrapsTests : PlayerTest
         Assert.False(Active("SpellingBubbleBtn"));
         Run("click SpellingInfoBtn");
         Assert.True(Active("SpellingInfo") && !Active("Info") && Active("SpellingBubbleBtn/Bubble"));
+        Assert.True(Active("SpellingInfoText") && !Active("SpellingInfo/Details"));
         Run("wait 4.5");
         Assert.False(Active("SpellingBubbleBtn/Bubble"));
         Run("click SpellingBubbleBtn");
@@ -69,6 +70,6 @@ public class SpellingTrapsTests : PlayerTest
         Assert.False(Active("SpellingBubbleBtn/Bubble"));
 
         Run("click SpellingInfo/BackBtn");
-        Assert.True(Active("Info") && !Active("SpellingInfo") && !Active("InfoText"));
+        Assert.True(Active("Info") && !Active("SpellingInfo") && Active("InfoText") && !Active("Info/Details"));
     }
 }

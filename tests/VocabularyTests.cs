@@ -85,6 +85,10 @@ public class VocabularyTests : PlayerTest
         Assert.False(On("DerivativesBtn"));
         Assert.True(The<SceneData>().activityData.isCompleted);
         Assert.Equal(1, The<SceneData>().activityData.attempts);
+
+        Run("click PlayAllBtn", "click PauseAllBtn", "click PhrasesBtn", "wait 2");
+        Assert.Null(Playing("Audio"));
+        Assert.True(Active("PlayAllBtn"));
     }
 
     [Fact]
@@ -131,6 +135,9 @@ public class VocabularyTests : PlayerTest
         Assert.False(Active("ExamplePopUp"));
         Assert.Null(Playing("Audio"));
 
+        Run("click PhrasesBtn", "click L1P2/ExampleBtn", "click ExamplePopUp/NextBtn");
+        Assert.Equal(("teach - teacher", "He teaches English."), (TextOf("ExamplePopUp/English"), TextOf("ExamplePopUp/Example")));
+        Assert.Contains("He teaches English.", Run("show"));
         Run("click DerivativesBtn", "click L1D3/ExampleBtn");
         Assert.False(On("ExamplePopUp/NextBtn"));
     }
