@@ -607,12 +607,12 @@ public class AddWordsWordList : MonoBehaviour {
 
         foreach (GameObject child in CurrentSelectedCategoryList)
         {
-            // Throws if an entry's text is empty; an opening "(" is skipped, so "(to) go" files
-            // under G.
+            // Throws if an entry's text is empty; an opening "(...) " is skipped, so "(to) go"
+            // files under G.
             char wordFirstLetter = char.ToUpper(child.GetComponent<WordListIndex>().Word.text[0]);
             if (child.GetComponent<WordListIndex>().Word.text[0] == '(')
             {
-                wordFirstLetter = char.ToUpper(child.GetComponent<WordListIndex>().Word.text[1]);
+                wordFirstLetter = char.ToUpper(child.GetComponent<WordListIndex>().Word.text[child.GetComponent<WordListIndex>().Word.text.IndexOf(')') + 2]);
             }
             // Letter buttons carry unaccented capitals, so Greek capitals with a tonos are mapped
             // to their base letter.

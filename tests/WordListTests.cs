@@ -40,11 +40,11 @@ public class WordListTests : PlayerTest
         Run("type SearchWord OO");
         Assert.Equal(new[] { "school" }, Shown());
         Run("click LettersBtn", "click W");
-        Assert.Empty(Shown());
+        Assert.Equal(new[] { "(to) write" }, Shown());
         Run("click LettersBtn", "click N");
         Assert.Equal(new[] { "name" }, Shown());
         Run("click LettersBtn", "click T");
-        Assert.Equal(new[] { "(to) write" }, Shown());
+        Assert.Empty(Shown());
 
         Run("click ChangeLanguageBtn", "click LettersBtn", "click Ο");
         Assert.Equal(new[] { "όνομα" }, Shown());
