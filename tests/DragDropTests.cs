@@ -64,5 +64,10 @@ public class DragDropTests : PlayerTest
         Assert.Equal(("Drop1", "Words"), (Parent("Drag2"), Parent("Drag1")));
         Assert.Equal("She", TextOf("Drag2/Text"));
         Assert.Equal((Color)new Color32(60, 150, 60, 255), ColourOf("Drag2"));
+
+        Run("click RestartBtn");
+        Assert.Equal("", Run("drag Drag2 Drop1"));
+        Start("Act5");
+        Assert.Equal(("Words", "she"), (Parent("Drag2"), TextOf("Drag2/Text")));
     }
 }

@@ -44,9 +44,17 @@ namespace lib
             activityData.isCompleted = activityData.score == dropsList.Count;
         }
 
+        /// <summary>
+        /// Every drag back, not correct and draggable again.
+        /// </summary>
         public void RestartClick()
         {
             dropsList.ForEach(resetDrags);
+            foreach (GameObject drag in dragsList)
+            {
+                drag.GetComponent<Drag>().correct = false;
+                drag.GetComponent<CanvasGroup>().blocksRaycasts = true;
+            }
             activityData.score = 0;
             activityData.isCompleted = false;
         }
