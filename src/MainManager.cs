@@ -384,7 +384,8 @@ public class MainManager : MonoBehaviour
 
 	void RestartClick()
 	{
-		playSwitchSound = false;
+		// Skips the switch sound only when AdjustQuestion(0) below does switch.
+		playSwitchSound = Indexing == 0;
 
 		EventManager.Instance.Dispatch(new SoundClipEvent { audioClip = restartSound });
 

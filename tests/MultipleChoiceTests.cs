@@ -111,6 +111,7 @@ public class MultipleChoiceTests : PlayerTest
     public void ClickCheckSwitchAndRestartSoundsPlay()
     {
         Start("Act4");
+        Run("click RestartBtn");
         Choose("friend");
         Assert.Equal("Click", Playing("Audio"));
         Run("click " + Navigation(2));
