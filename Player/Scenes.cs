@@ -170,6 +170,7 @@ namespace Player
             Btn("ShowHideGreekBtn", right, "Greek").gameObject.AddComponent<ShowHideAllGreek>();
             Btn("FavouritesBtn", right, "Favourites", addWords.ChangeIsFavouriteOn).gameObject.AddComponent<SceneLoader>().sceneName = "WordList";
             addWords.spellingTrapsBtn = Btn("SpellingTrapsBtn", right, "Spelling traps");
+            Btn("MenuBtn", canvas, "Menu").gameObject.AddComponent<SceneLoader>().sceneName = "LessonMenu";
 
             // The example pop-up.
             GameObject popUp = Go("ExamplePopUp", canvas, false);
@@ -311,7 +312,7 @@ namespace Player
             list.WordIndexPrefab = entry;
         }
 
-        /// <summary>The parts that every activity has: SceneData, check and restart, irregular verbs.</summary>
+        /// <summary>The parts that every activity has: SceneData, check and restart, irregular verbs, menu.</summary>
         static Transform Activity(out Button check, out Button restart)
         {
             Transform canvas = Go("Canvas").transform;
@@ -319,6 +320,7 @@ namespace Player
             check = Btn("CheckBtn", canvas, "Check");
             restart = Btn("RestartBtn", canvas, "Restart");
             Irregular(canvas, true);
+            Btn("MenuBtn", canvas, "Menu").gameObject.AddComponent<SceneLoader>().sceneName = "LessonMenu";
             return canvas;
         }
 

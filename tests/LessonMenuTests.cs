@@ -18,7 +18,8 @@ public class LessonMenuTests : PlayerTest
     {
         Start("LessonMenu");
         Assert.Equal("Normal", SpriteOf("Act5Btn"));
-        Run("click Act5Btn", "drag Drag1 Drop2", "drag Drag2 Drop1", "drag Drag3 Drop3", "click CheckBtn");
+        Run("click Act5Btn", "drag Drag1 Drop2", "drag Drag2 Drop1", "drag Drag3 Drop3", "click CheckBtn", "click MenuBtn");
+        Assert.Equal("Done", SpriteOf("Act5Btn"));
         Start("Act4");
         Run("click CheckBtn");
 
