@@ -164,11 +164,11 @@ public class AddWords : MonoBehaviour
 
             wordContainerGO.name = LessonNumber + "W" + (i + 1);
 
-            // Favourites are matched by raw English text plus lesson ID, so a change to the
-            // English in the XML loses the saved favourite.
+            // Favourites are matched by the English text as shown plus lesson ID, so a change to
+            // the English in the XML loses the saved favourite.
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++)
             {
-                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("word")[i].SelectSingleNode("English").InnerText && favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID)
+                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("word")[i].SelectSingleNode("English").InnerText.Replace("\\n", "\n") && favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID)
                 {
                     wordContainer.favourite.sprite = favouriteOn;
                     wordContainer.isFavourite = true;
@@ -424,7 +424,7 @@ public class AddWords : MonoBehaviour
 
             for (int j = 0; j < favouriteSave.favouriteList.Count; j++)
             {
-                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("English").InnerText && favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID)
+                if (favouriteSave.favouriteList[j].EnglishWord == CurrentLesson.SelectNodes("phrase")[i].SelectSingleNode("English").InnerText.Replace("\\n", "\n") && favouriteSave.favouriteList[j].lesson == SaveLoadManager.Instance.lessonID)
                 {
                     phraseContainer.favourite.sprite = favouriteOn;
                     phraseContainer.isFavourite = true;

@@ -292,7 +292,7 @@ public class AddWordsWordList : MonoBehaviour {
                 //Check if this word is inside the favouriteList
                 for (int k = 0; k < favouriteSave.favouriteList.Count; k++)
                 {
-                    if (favouriteSave.favouriteList[k].EnglishWord == CurrentLesson.SelectNodes("phrase")[j].SelectSingleNode("English").InnerText.Replace("\\n", "\n") && favouriteSave.favouriteList[k].lesson == CurrentLesson.Name)
+                    if (favouriteSave.favouriteList[k].EnglishWord.Replace("\n\n", "\n") == CurrentLesson.SelectNodes("phrase")[j].SelectSingleNode("English").InnerText.Replace("\\n", "\n").Replace("\n\n", "\n") && favouriteSave.favouriteList[k].lesson == CurrentLesson.Name)
                     {
                         wordListIndexVars.favourite.sprite = favouriteOn;
                         wordListIndexVars.isFavourite = true;
@@ -301,7 +301,8 @@ public class AddWordsWordList : MonoBehaviour {
                 }
 
                 // Phrases also collapse blank lines, so their saved favourite key uses the
-                // collapsed text while the load check above does not.
+                // collapsed text; the load check above collapses both sides, which also matches a
+                // key saved by the vocabulary screen.
                 wordListIndexVars.English = CurrentLesson.SelectNodes("phrase")[j].SelectSingleNode("English").InnerText.Replace("\\n", "\n").Replace("\n\n", "\n"); ;
                 wordListIndexVars.Greek = CurrentLesson.SelectNodes("phrase")[j].SelectSingleNode("Greek").InnerText.Replace("\\n", "\n");
                 wordListIndexVars.example = CurrentLesson.SelectNodes("phrase")[j].SelectSingleNode("Example").InnerText.Replace("\\n", "\n");

@@ -159,5 +159,17 @@ public class VocabularyTests : PlayerTest
         Run("click L1W1/English", "wait 1.5");
         Start("Vocabulary");
         Assert.Equal(new[] { false, true }, AddWords.AddWordsVars.hasPlayedList.Take(2));
+
+        // Texts with line breaks: a word, and a phrase that the word list shows collapsed.
+        Start("Vocabulary", "L3");
+        Run("click L3W1/Star");
+        Start("Vocabulary", "L2");
+        Run("click PhrasesBtn", "click L2P1/Star");
+        Start("Vocabulary", "L3");
+        Assert.Equal("StarOn", SpriteOf("L3W1/Star"));
+        Start("Vocabulary", "L2");
+        Assert.Equal("StarOn", SpriteOf("L2P1/Star"));
+        Start("WordList", "L2");
+        Assert.Equal("StarOn", SpriteOf("L2P1/Star"));
     }
 }

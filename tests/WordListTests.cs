@@ -94,5 +94,10 @@ public class WordListTests : PlayerTest
         Assert.Equal("StarOn", SpriteOf("L1W2/Star"));
         Start("Vocabulary");
         Assert.Equal("StarOn", SpriteOf("L1W2/Star"));
+
+        Start("WordList", "L2");
+        Run("click PhrasesBtn", "click L2P1/Star");
+        Start("WordList", "L2");
+        Assert.Equal("StarOn", SpriteOf("L2P1/Star"));
     }
 }
