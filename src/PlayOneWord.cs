@@ -13,6 +13,7 @@ public class PlayOneWord : MonoBehaviour, IPointerClickHandler
     
     private static GameObject currentPlayingWord;
     private static Coroutine coroutine;
+    private static PlayOneWord coroutineOwner;
 
     private int currentPlayingSoundIndexing;
     
@@ -47,7 +48,8 @@ public class PlayOneWord : MonoBehaviour, IPointerClickHandler
         currentPlayingWord.GetComponent<WordContainer>().highlight.rectTransform.sizeDelta = new Vector2(10+ currentPlayingWord.GetComponent<WordContainer>().wordEnglish.rectTransform.rect.width + currentPlayingWord.GetComponent<WordContainer>().wordGreek.rectTransform.rect.width + 25,
             currentPlayingWord.GetComponent<RectTransform>().rect.height + 10);
 
-        // Kept so a reset can stop the pending completion callback.
+        // Kept, with the row that runs it, so a reset can stop the pending completion callback.
+        coroutineOwner = this;
         coroutine = StartCoroutine(OnAudioComplete());
     }
 
@@ -60,7 +62,7 @@ public class PlayOneWord : MonoBehaviour, IPointerClickHandler
             GetComponentInParent<AudioSource>().Stop();
             
             // Stopping the coroutine keeps the stopped word from advancing the play-all queue.
-            StopCoroutine(coroutine);
+            coroutineOwner.StopCoroutine(coroutine);
         }
     }
     
