@@ -572,11 +572,13 @@ public class MainManager : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Waits one frame after a resize so the rect widths are final before the question is rebuilt.
+	/// Waits one frame after a resize so the rect widths are final before the line width is taken
+	/// again and the question is rebuilt.
 	/// </summary>
 	IEnumerator AdjusQuestionText()
 	{
 		yield return new WaitForEndOfFrame();
+		maxLineWidth = QuestionText.rectTransform.rect.width;
 		AdjustQuestion(Indexing);
 	}
 

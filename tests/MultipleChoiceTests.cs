@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -21,6 +22,13 @@ public class MultipleChoiceTests : PlayerTest
         Assert.Equal(new[] { "friend", "friendly", "friends" }, Enumerable.Range(1, 3).Select(i => TextOf("AnswerBtn" + i + "/Text")).OrderBy(a => a));
         Assert.False(Active("AnswerBtn4"));
         Assert.Equal("", TextOf("QuestionPanel/Answer1"));
+
+        // A resize that narrows the question wraps the gap to the start of a line.
+        Find("QuestionText").GetComponent<RectTransform>().sizeDelta = new Vector2(100, 40);
+        Screen.width = 800;
+        Run("wait 0.2");
+        Screen.width = 1920;
+        Assert.Equal(Find("QuestionText").transform.localPosition.x, Find("QuestionPanel/Answer1").transform.localPosition.x);
     }
 
     [Fact]

@@ -57,9 +57,10 @@ namespace UnityEngine
         public static int Range(int min, int max) => random.Next(min, max);
     }
 
+    /// <summary>The window's size; a test sets the width as a resize would.</summary>
     public static class Screen
     {
-        public static int width => 1920;
+        public static int width { get; set; } = 1920;
         public static int height => 1080;
     }
 
