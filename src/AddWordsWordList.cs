@@ -109,7 +109,7 @@ public class AddWordsWordList : MonoBehaviour {
 
     IEnumerator loadAudioClips()
     {
-        yield return (lib.AssetBundleLoader.Instance.loadAssetAsync("AudioClipsContainer", "Assets/assets"));
+        yield return lib.AssetBundleLoader.Instance.loadAssetAsync("AudioClipsContainer", "Assets/assets");
         audioClipsContainer = lib.AssetBundleLoader.Instance.loadedAsset;
     }
 
@@ -303,7 +303,7 @@ public class AddWordsWordList : MonoBehaviour {
                 // Phrases also collapse blank lines, so their saved favourite key uses the
                 // collapsed text; the load check above collapses both sides, which also matches a
                 // key saved by the vocabulary screen.
-                wordListIndexVars.English = CurrentLesson.SelectNodes("phrase")[j].SelectSingleNode("English").InnerText.Replace("\\n", "\n").Replace("\n\n", "\n"); ;
+                wordListIndexVars.English = CurrentLesson.SelectNodes("phrase")[j].SelectSingleNode("English").InnerText.Replace("\\n", "\n").Replace("\n\n", "\n");
                 wordListIndexVars.Greek = CurrentLesson.SelectNodes("phrase")[j].SelectSingleNode("Greek").InnerText.Replace("\\n", "\n");
                 wordListIndexVars.example = CurrentLesson.SelectNodes("phrase")[j].SelectSingleNode("Example").InnerText.Replace("\\n", "\n");
 

@@ -135,7 +135,7 @@ public class MainManager : MonoBehaviour
 
 		for (int i = 0; i < totalQuestions; i++)
 		{
-			GameObject navigationButton = Instantiate(navigationButtonPrefab, navigationPanel.transform) as GameObject;
+			GameObject navigationButton = Instantiate(navigationButtonPrefab, navigationPanel.transform);
 			navigationButton.GetComponentInChildren<Text>().text = (i + 1).ToString();
 			int indexToGoTo = i;
 			navigationButton.GetComponent<Button>().onClick.AddListener(() => { AdjustQuestion(indexToGoTo); });
