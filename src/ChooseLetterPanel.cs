@@ -12,26 +12,26 @@ public class ChooseLetterPanel : MonoBehaviour {
     {
         if (AddWordsWordList.AddWordsWordListVars.EnglishToGreek)
         {
-            for (char child = 'A'; child <= 'Z'; child++)
+            for (char letter = 'A'; letter <= 'Z'; letter++)
             {
                 GameObject buttonClone = Instantiate(ChooseLetterButton, transform);
-                buttonClone.GetComponentInChildren<UnityEngine.UI.Text>().text = System.Convert.ToString(child) + System.Convert.ToString(char.ToLower(child));
-                buttonClone.name = System.Convert.ToString(child);
+                buttonClone.GetComponentInChildren<UnityEngine.UI.Text>().text = System.Convert.ToString(letter) + System.Convert.ToString(char.ToLower(letter));
+                buttonClone.name = System.Convert.ToString(letter);
             }
         }
         else
         {
             // Walks the Greek lowercase code points from alpha to omega; final sigma is skipped
             // because it shares its capital with sigma.
-            for (char child = 'α'; child <= 'ω'; child++)
+            for (char letter = 'α'; letter <= 'ω'; letter++)
             {
-                if(child != 'ς')
+                if(letter != 'ς')
                 {
                     GameObject buttonClone = Instantiate(ChooseLetterButton, transform);
-                    buttonClone.GetComponentInChildren<UnityEngine.UI.Text>().text = System.Convert.ToString(char.ToUpper(child)) + System.Convert.ToString(child);
+                    buttonClone.GetComponentInChildren<UnityEngine.UI.Text>().text = System.Convert.ToString(char.ToUpper(letter)) + System.Convert.ToString(letter);
                     // Named by the capital so it matches the upper-cased first letter in
                     // ShowWordsStartingFrom.
-                    buttonClone.name = System.Convert.ToString(child).ToUpper();
+                    buttonClone.name = System.Convert.ToString(letter).ToUpper();
                 }
             }
         }

@@ -32,11 +32,11 @@ public class FindAndPlayClip : MonoBehaviour
     /// </summary>
     public AudioClip PlayCurrentSound(string soundName)
     {
-        foreach (Transform go in audioClipsContainer.transform)
+        foreach (Transform child in audioClipsContainer.transform)
         {
-            if (go.name == soundName)
+            if (child.name == soundName)
             {
-                return go.GetComponent<AudioSource>().clip;
+                return child.GetComponent<AudioSource>().clip;
             }
         }
 
